@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+using RevitServices.Persistence;
+
+namespace Geometry
+{
+    class DirectShape
+    {
+        private DirectShape() { }
+
+        public static Autodesk.Revit.DB.DirectShape ByGeometry(string name, List<GeometryObject> geometry, ElementId categoryId)
+        {
+            //Dynamo variables
+            Document doc = DocumentManager.Instance.CurrentDBDocument;
+
+            string definitionId = "";
+            Transform transform = Transform.Identity;
+
+            // No transaction is opened here, so the caller must already be inside one, as Revit
+            // requires for creating elements.
+            Autodesk.Revit.DB.DirectShape directShape = Autodesk.Revit.DB.DirectShape.CreateGeometryInstance(doc, definitionId, transform) as Autodesk.Revit.DB.DirectShape;
+            // SetShape assigns the given geometry list as the shape's geometry.
+            directShape.SetShape(geometry);
+
+            return directShape;
+        }
+    }
+}
