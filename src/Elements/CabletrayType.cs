@@ -30,7 +30,7 @@ namespace Elements
             // and place new cabletrays.
             var createdCabletrayTypes = collector.OfClass(typeof(Autodesk.Revit.DB.Electrical.CableTrayType)).ToList();
             // Names follow collector order, and duplicate names are kept.
-            foreach (Element elem in createdCabletrayTypes)
+            foreach (Autodesk.Revit.DB.Element elem in createdCabletrayTypes)
             {
                 names.Add(elem.Name);
             }
@@ -47,7 +47,7 @@ namespace Elements
 
             FilteredElementCollector collector = new FilteredElementCollector(doc);
             var createdCabletrayTypes = collector.OfClass(typeof(Autodesk.Revit.DB.Electrical.CableTrayType)).ToList();
-            foreach (Element elem in createdCabletrayTypes)
+            foreach (Autodesk.Revit.DB.Element elem in createdCabletrayTypes)
             {
                 // The comparison is exact and case-sensitive; if several types share the name, the
                 // last one found wins.

@@ -1,6 +1,5 @@
 using Autodesk.DesignScript.Geometry;
 using Autodesk.DesignScript.Runtime;
-using Autodesk.DesignScript.Interfaces;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using RevitServices.Persistence;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Autodesk.DesignScript.Interfaces;
-using DynamoServices;
 using Revit.Elements;
 using Revit.GeometryConversion;
 using RevitServices.Persistence;

@@ -27,7 +27,7 @@ namespace Elements
             FilteredElementCollector collector = new FilteredElementCollector(doc);
             // Piping systems in the current project.
             var createdPipingSystemTypes = collector.OfCategory(BuiltInCategory.OST_PipingSystem).ToList();
-            foreach (Element elem in createdPipingSystemTypes)
+            foreach (Autodesk.Revit.DB.Element elem in createdPipingSystemTypes)
             {
                 // Duplicate names are kept in collector order.
                 names.Add(elem.Name);
@@ -46,7 +46,7 @@ namespace Elements
 
             FilteredElementCollector collector = new FilteredElementCollector(doc);
             var createdPipingSystemTypes = collector.OfCategory(BuiltInCategory.OST_PipingSystem).ToList();
-            foreach (Element elem in createdPipingSystemTypes)
+            foreach (Autodesk.Revit.DB.Element elem in createdPipingSystemTypes)
             {
                 // The match is exact and case-sensitive; the last matching element is returned.
                 if (name == elem.Name)

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
-using DSA = Autodesk.DesignScript.Interfaces;
 using RevitServices.Persistence;
 using Autodesk.Revit.DB.Architecture;
 using Revit.Elements;
 
-using DynamoServices;
 
 
 namespace Elements

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Autodesk.DesignScript.Geometry;
-using Autodesk.DesignScript.Interfaces;
 using Autodesk.DesignScript.Runtime;
 using RevitServices.Persistence;
 using Autodesk.Revit.DB;

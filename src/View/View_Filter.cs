@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Autodesk.DesignScript.Geometry;
-using Autodesk.DesignScript.Interfaces;
 using Autodesk.DesignScript.Runtime;
 using RevitServices.Persistence;
 using DSElement = Revit.Elements.Element;
