@@ -101,10 +101,10 @@ namespace Elements
 
             if (cabletray is object)
             {
-                // The value is multiplied by 0.308 and rounded to 2 decimals. For example, 2.0
-                // gives 0.616, which rounds to 0.62.
-                var width = Math.Round(cabletray.Width * 0.308, 2);
-                var height = Math.Round(cabletray.Height * 0.308, 2);
+                // The value is converted from feet to metres and rounded to 2 decimals. For
+                // example, 2.0 ft gives 0.6096 m, rounded to 0.61.
+                var width = Math.Round(cabletray.Width * 0.3048, 2);
+                var height = Math.Round(cabletray.Height * 0.3048, 2);
 
                 output.Add("width", width);
                 output.Add("height", height);
@@ -112,9 +112,9 @@ namespace Elements
             }
             else if (duct is object)
             {
-                // The duct branch uses the same 0.308 factor and rounding as the tray branch.
-                var width = Math.Round(duct.Width * 0.308, 2);
-                var height = Math.Round(duct.Height * 0.308, 2);
+                // The duct branch uses the same 0.3048 factor and rounding as the tray branch.
+                var width = Math.Round(duct.Width * 0.3048, 2);
+                var height = Math.Round(duct.Height * 0.3048, 2);
 
                 output.Add("width", width);
                 output.Add("height", height);
@@ -141,19 +141,19 @@ namespace Elements
 
             if (pipe is object)
             {
-                // The value is multiplied by 0.308 and rounded to 2 decimals. For example, 0.5
-                // gives 0.154, which rounds to 0.15.
-                var diameter = Math.Round(pipe.Diameter * 0.308, 2);
+                // The value is converted from feet to metres and rounded to 2 decimals. For
+                // example, 0.5 ft gives 0.1524 m, rounded to 0.15.
+                var diameter = Math.Round(pipe.Diameter * 0.3048, 2);
                 return diameter;
             }
             else if (duct is object)
             {
-                var diameter = Math.Round(duct.Diameter * 0.308, 2);
+                var diameter = Math.Round(duct.Diameter * 0.3048, 2);
                 return diameter;
             }
             else if (conduit is object)
             {
-                var diameter = Math.Round(conduit.Diameter * 0.308, 2);
+                var diameter = Math.Round(conduit.Diameter * 0.3048, 2);
                 return diameter;
             }
             else
