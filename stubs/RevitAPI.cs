@@ -319,11 +319,12 @@ namespace Autodesk.Revit.DB
         public ElementId LevelId { get; internal set; }
         public ElementId SystemTypeId { get; internal set; } = ElementId.InvalidElementId;
 
-        internal static T Place<T>(T run, Document document, ElementId typeId, ElementId levelId, XYZ start, XYZ end, Category category)
-            where T : MEPCurve
+        internal static T Place<T>(T run, Document document, ElementId typeId, ElementId levelId, XYZ start, XYZ end, Category category,
+            ElementId systemTypeId = null) where T : MEPCurve
         {
             run.TypeId = typeId;
             run.LevelId = levelId;
+            run.SystemTypeId = systemTypeId ?? ElementId.InvalidElementId;
             run.Category = category;
             run.Location = new LocationCurve(Line.CreateBound(start, end));
             return document.Add(run);
@@ -518,9 +519,7 @@ namespace Autodesk.Revit.DB.Mechanical
     {
         public static Duct Create(Document document, ElementId systemTypeId, ElementId ductTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint)
         {
-            var duct = Place(new Duct(), document, ductTypeId, levelId, startPoint, endPoint, new Category(BuiltInCategory.OST_DuctCurves, "Ducts"));
-            duct.SystemTypeId = systemTypeId;
-            return duct;
+            return Place(new Duct(), document, ductTypeId, levelId, startPoint, endPoint, new Category(BuiltInCategory.OST_DuctCurves, "Ducts"), systemTypeId);
         }
     }
 }
@@ -535,9 +534,7 @@ namespace Autodesk.Revit.DB.Plumbing
     {
         public static Pipe Create(Document document, ElementId systemTypeId, ElementId pipeTypeId, ElementId levelId, XYZ startPoint, XYZ endPoint)
         {
-            var pipe = Place(new Pipe(), document, pipeTypeId, levelId, startPoint, endPoint, new Category(BuiltInCategory.OST_PipeCurves, "Pipes"));
-            pipe.SystemTypeId = systemTypeId;
-            return pipe;
+            return Place(new Pipe(), document, pipeTypeId, levelId, startPoint, endPoint, new Category(BuiltInCategory.OST_PipeCurves, "Pipes"), systemTypeId);
         }
     }
 }

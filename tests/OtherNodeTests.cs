@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Autodesk.Revit.DB;
-using Revit.Elements;
 using Xunit;
 using DB = Autodesk.Revit.DB;
 using DS = Autodesk.DesignScript.Geometry;
