@@ -11,9 +11,9 @@ var level = (Revit.Elements.Level)doc.Add(new Autodesk.Revit.DB.Level { Name = "
 doc.Add(new Autodesk.Revit.DB.Electrical.CableTrayType { Name = "Ladder Tray" });
 doc.Add(new Autodesk.Revit.DB.Electrical.ConduitType { Name = "Rigid Conduit" });
 doc.Add(new Autodesk.Revit.DB.Mechanical.DuctType { Name = "Rectangular Duct" });
-doc.Add(new Autodesk.Revit.DB.Element { Name = "Supply Air", Category = new Category(BuiltInCategory.OST_DuctSystem, "Duct Systems") });
+doc.Add(new Autodesk.Revit.DB.ElementType { Name = "Supply Air", Category = new Category(BuiltInCategory.OST_DuctSystem, "Duct Systems") });
 doc.Add(new Autodesk.Revit.DB.Plumbing.PipeType { Name = "Copper Pipe" });
-doc.Add(new Autodesk.Revit.DB.Element { Name = "Domestic Cold Water", Category = new Category(BuiltInCategory.OST_PipingSystem, "Piping Systems") });
+doc.Add(new Autodesk.Revit.DB.ElementType { Name = "Domestic Cold Water", Category = new Category(BuiltInCategory.OST_PipingSystem, "Piping Systems") });
 var wallLine = Line.CreateBound(new XYZ(0, 0, 0), new XYZ(20, 0, 0));
 var wall = (Revit.Elements.Wall)doc.Add(new Autodesk.Revit.DB.Wall { Name = "Basic Wall", Location = new LocationCurve(wallLine) }).ToDSType(true);
 

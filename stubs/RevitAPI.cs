@@ -286,6 +286,11 @@ namespace Autodesk.Revit.DB
         }
     }
 
+    // A type, such as a duct or piping system type, as against an instance of its category.
+    public class ElementType : Element
+    {
+    }
+
     public class Level : Element
     {
     }
@@ -387,6 +392,12 @@ namespace Autodesk.Revit.DB
             return this;
         }
 
+        public FilteredElementCollector WhereElementIsElementType()
+        {
+            elements = elements.Where(e => e is ElementType);
+            return this;
+        }
+
         public IEnumerator<Element> GetEnumerator()
         {
             return elements.GetEnumerator();
@@ -437,8 +448,13 @@ namespace Autodesk.Revit.DB
     // A named view filter; this stand-in keeps no rules, as nothing reads them back.
     public class ParameterFilterElement : FilterElement
     {
+        // As in Revit, a filter's name must be unique in the document.
         public static ParameterFilterElement Create(Document document, string name, ICollection<ElementId> categories)
         {
+            if (document.Elements.Any(e => e is ParameterFilterElement && e.Name == name))
+            {
+                throw new ArgumentException("The name " + name + " is already in use.", nameof(name));
+            }
             return document.Add(new ParameterFilterElement { Name = name });
         }
 
@@ -447,12 +463,18 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    // A shape element; this stand-in keeps no geometry, as nothing reads it back.
+    // A shape element of a category; this stand-in keeps no geometry, as nothing reads it back.
     public class DirectShape : Element
     {
-        public static DirectShape CreateGeometryInstance(Document document, string definitionId, Transform transform)
+        public static DirectShape CreateElement(Document document, ElementId categoryId)
         {
-            return document.Add(new DirectShape { Name = definitionId });
+            var category = (BuiltInCategory)categoryId.IntegerValue;
+            return document.Add(new DirectShape { Category = new Category(category, category.ToString()) });
+        }
+
+        public void SetName(string name)
+        {
+            Name = name;
         }
 
         public void SetShape(IList<GeometryObject> shape)

@@ -54,6 +54,11 @@ namespace Tests
 
             Assert.Equal(new[] { "Mark", "Comments", "Width" }, Elements.Element.GetParameterNames(element));
             Assert.Equal(new[] { "A1", null, "600 mm" }, Elements.Element.GetParameterValues(element));
+
+            var room = doc.Add(new DB.Element());
+            room.Parameters.Add(new Parameter("Area", "10 m²"));
+            Assert.Equal(new[] { "Area" }, Elements.Element.GetParameterNames(room.ToDSType(true)));
+            Assert.Equal(new[] { "10 m²" }, Elements.Element.GetParameterValues(room.ToDSType(true)));
         }
 
         [Fact]

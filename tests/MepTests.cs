@@ -102,9 +102,9 @@ namespace Tests
             (() => new CableTrayType(), Elements.CabletrayType.NameCollector, Elements.CabletrayType.ByName),
             (() => new ConduitType(), Elements.ConduitType.NameCollector, Elements.ConduitType.ByName),
             (() => new DuctType(), Elements.DuctType.NameCollector, Elements.DuctType.ByName),
-            (() => new DB.Element { Category = new Category(BuiltInCategory.OST_DuctSystem, "Duct Systems") }, Elements.DuctSystemType.NameCollector, Elements.DuctSystemType.ByName),
+            (() => new DB.ElementType { Category = new Category(BuiltInCategory.OST_DuctSystem, "Duct Systems") }, Elements.DuctSystemType.NameCollector, Elements.DuctSystemType.ByName),
             (() => new PipeType(), Elements.PipeType.NameCollector, Elements.PipeType.ByName),
-            (() => new DB.Element { Category = new Category(BuiltInCategory.OST_PipingSystem, "Piping Systems") }, Elements.PipingSystemType.NameCollector, Elements.PipingSystemType.ByName)
+            (() => new DB.ElementType { Category = new Category(BuiltInCategory.OST_PipingSystem, "Piping Systems") }, Elements.PipingSystemType.NameCollector, Elements.PipingSystemType.ByName)
         };
 
         private static DB.Element Add(DB.Document doc, DB.Element element, string name)
@@ -121,6 +121,8 @@ namespace Tests
             var found = Kinds.Select((kind, k) => new[] { Add(doc, kind.Make(), "B" + k), Add(doc, kind.Make(), "A" + k) }).ToList();
             for (var k = 0; k < Kinds.Length; k++)
             {
+                // An instance in the type's category, such as a duct system, is not a type.
+                Add(doc, new DB.Element { Category = Kinds[k].Make().Category }, "A" + k);
                 Assert.Equal(new[] { "B" + k, "A" + k }, Kinds[k].Names());
                 Assert.Same(found[k][1], Kinds[k].ByName("A" + k).InternalElement);
             }

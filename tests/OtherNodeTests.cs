@@ -68,6 +68,7 @@ namespace Tests
             var line = Line(0, 0, 0, 10, 0, 0);
             Assert.Equal(new[] { 0, 2.5, 5, 7.5, 10 }, Geometry.Curve.PointsDivideByMaxDistance(line, 3).Select(p => Math.Round(p.X, 6)));
             Assert.Equal(new[] { 0, 3.333333, 6.666667, 10 }, Geometry.Curve.PointsDivideByMinDistance(line, 3).Select(p => Math.Round(p.X, 6)));
+            Assert.Equal(new double[] { 0, 10 }, Geometry.Curve.PointsDivideByMinDistance(line, 12).Select(p => p.X));
         }
 
         [Fact]

@@ -40,7 +40,7 @@ namespace Analysis
                 // The lowercase marker must appear after position 0 and at least twice on the
                 // line, because the text after the second marker is read below.
                 int id1PositionAET = line.IndexOf(" : id ");
-                if (id1PositionAET > 0)
+                if (id1PositionAET > 0 && line.LastIndexOf(" : id ") > id1PositionAET)
                 {
                     // For "Severity: Medium : id 634970 Annotations : id 25924" the split gives
                     // three parts: [1] is "634970 Annotations" and [2] is "25924". The ids are the
@@ -60,8 +60,8 @@ namespace Analysis
                     Element el1 = doc.GetElement(eid1);
                     Element el2 = doc.GetElement(eid2);
 
-                    DSElement DSelement1 = el1.ToDSType(true);
-                    DSElement DSelement2 = el2.ToDSType(true);
+                    DSElement DSelement1 = el1?.ToDSType(true);
+                    DSElement DSelement2 = el2?.ToDSType(true);
 
                     // Both elements of a line are added together, so the two output lists stay
                     // aligned by index.
@@ -77,7 +77,7 @@ namespace Analysis
                 foreach (string line in fileLines)
                 {
                     int id1PositionEnglish = line.IndexOf(" : ID ");
-                    if (id1PositionEnglish > 0)
+                    if (id1PositionEnglish > 0 && line.LastIndexOf(" : ID ") > id1PositionEnglish)
                     {
                         string[] separator1 = Regex.Split(line, " : ID ");
                         string[] res1 = Regex.Split(separator1[1], " ");
@@ -92,8 +92,8 @@ namespace Analysis
                         Element el1 = doc.GetElement(eid1);
                         Element el2 = doc.GetElement(eid2);
 
-                        DSElement DSelement1 = el1.ToDSType(true);
-                        DSElement DSelement2= el2.ToDSType(true);
+                        DSElement DSelement1 = el1?.ToDSType(true);
+                        DSElement DSelement2= el2?.ToDSType(true);
 
                         Element1.Add(DSelement1);
                         Element2.Add(DSelement2);

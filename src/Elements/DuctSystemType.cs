@@ -37,9 +37,9 @@ namespace Elements
             var doc = DocumentManager.Instance.CurrentDBDocument;
             var filter = new FilteredElementCollector(doc);
 
-            // OfCategory without a type or instance filter returns everything in the duct system
-            // category, element types and instances alike.
-            var collection = filter.OfCategory(BuiltInCategory.OST_DuctSystem).ToList();
+            // The duct system category holds both system types and system instances; only the
+            // types are kept.
+            var collection = filter.OfCategory(BuiltInCategory.OST_DuctSystem).WhereElementIsElementType().ToList();
             foreach (var element in collection)
             {
                 names.Add(element.Name);
@@ -61,7 +61,7 @@ namespace Elements
             var doc = DocumentManager.Instance.CurrentDBDocument;
             var filter = new FilteredElementCollector(doc);
 
-            var collection = filter.OfCategory(BuiltInCategory.OST_DuctSystem).ToList();
+            var collection = filter.OfCategory(BuiltInCategory.OST_DuctSystem).WhereElementIsElementType().ToList();
             // The loop does not stop on a match, so with duplicate names the last one wins. The
             // comparison is case-sensitive, and no match returns null.
             foreach (var element in collection)

@@ -197,13 +197,16 @@ namespace Elements
                 names.Add(paramName);
             }
 
-            // An element with no type gives null here, and the loop below would throw.
+            // An element with no type, such as a room, gives null here and has no type names.
             Autodesk.Revit.DB.Element type = doc.GetElement(internalElement.GetTypeId());
 
-            foreach (Parameter prm in type.Parameters)
+            if (type != null)
             {
-                string paramName = prm.Definition.Name;
-                names.Add(paramName);
+                foreach (Parameter prm in type.Parameters)
+                {
+                    string paramName = prm.Definition.Name;
+                    names.Add(paramName);
+                }
             }
 
             return names;
@@ -233,10 +236,13 @@ namespace Elements
 
             Autodesk.Revit.DB.Element type = doc.GetElement(internalElement.GetTypeId());
 
-            foreach (Parameter prm in type.Parameters)
+            if (type != null)
             {
-                string paramValue = prm.AsValueString();
-                values.Add(paramValue);
+                foreach (Parameter prm in type.Parameters)
+                {
+                    string paramValue = prm.AsValueString();
+                    values.Add(paramValue);
+                }
             }
             return values;
         }

@@ -26,7 +26,7 @@ namespace Elements
             // Collect piping system types.
             FilteredElementCollector collector = new FilteredElementCollector(doc);
             // Piping systems in the current project.
-            var createdPipingSystemTypes = collector.OfCategory(BuiltInCategory.OST_PipingSystem).ToList();
+            var createdPipingSystemTypes = collector.OfCategory(BuiltInCategory.OST_PipingSystem).WhereElementIsElementType().ToList();
             foreach (Autodesk.Revit.DB.Element elem in createdPipingSystemTypes)
             {
                 // Duplicate names are kept in collector order.
@@ -45,7 +45,7 @@ namespace Elements
             var doc = RevitServices.Persistence.DocumentManager.Instance.CurrentDBDocument;
 
             FilteredElementCollector collector = new FilteredElementCollector(doc);
-            var createdPipingSystemTypes = collector.OfCategory(BuiltInCategory.OST_PipingSystem).ToList();
+            var createdPipingSystemTypes = collector.OfCategory(BuiltInCategory.OST_PipingSystem).WhereElementIsElementType().ToList();
             foreach (Autodesk.Revit.DB.Element elem in createdPipingSystemTypes)
             {
                 // The match is exact and case-sensitive; the last matching element is returned.

@@ -111,9 +111,10 @@ namespace Elements
             var revitRailing = railing.InternalElement as Autodesk.Revit.DB.Architecture.Railing;
             var output = new List<Autodesk.DesignScript.Geometry.Curve>();
             
-            // The element is cast to TopRail so its path can be read.
+            // The element is cast to TopRail so its path can be read; a railing without a top rail
+            // has no path.
             var topRail = doc.GetElement(revitRailing.TopRail) as TopRail;
-            var curveArray = topRail.GetPath();
+            var curveArray = topRail?.GetPath() ?? new List<Autodesk.Revit.DB.Curve>();
                  
             foreach (Autodesk.Revit.DB.Curve curve in curveArray)
             {

@@ -55,8 +55,8 @@ namespace Geometry
 
             // Without the +1, spacing stays at or above minDistance. For example, a length of 10
             // with a minimum of 3 gives 3 segments of 3.33. A length below minDistance floors to
-            // 0, and the parameter becomes 0/0, which is NaN.
-            var intDuration = Convert.ToInt32(flooredFactor);
+            // 0 and is kept as one segment, so only the curve's ends are given.
+            var intDuration = Convert.ToInt32(Math.Max(flooredFactor, 1));
             var range = Enumerable.Range(0, intDuration + 1);
 
             foreach (var i in range)

@@ -18,7 +18,8 @@ namespace Geometry
 
             // No transaction is opened here, so the caller must already be inside one, as Revit
             // requires for creating elements.
-            Autodesk.Revit.DB.DirectShape directShape = Autodesk.Revit.DB.DirectShape.CreateGeometryInstance(doc, definitionId, transform) as Autodesk.Revit.DB.DirectShape;
+            Autodesk.Revit.DB.DirectShape directShape = Autodesk.Revit.DB.DirectShape.CreateElement(doc, categoryId);
+            directShape.SetName(name);
             // SetShape assigns the given geometry list as the shape's geometry.
             directShape.SetShape(geometry);
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using RevitServices.Persistence;
 using RevitServices.Transactions;
 using Autodesk.Revit.DB;
@@ -35,7 +36,8 @@ namespace Samples
                 tx.Start();
 
                 // The filter covers only the walls category collected above.
-                ParameterFilterElement param_FilterElement = ParameterFilterElement.Create(doc, "Example view filter", listCategoryId);
+                ParameterFilterElement param_FilterElement = new FilteredElementCollector(doc).OfClass(typeof(ParameterFilterElement)).Cast<ParameterFilterElement>()
+                    .FirstOrDefault(f => f.Name == "Example view filter") ?? ParameterFilterElement.Create(doc, "Example view filter", listCategoryId);
 
                 List<FilterRule> filterRulesTypeName = new List<FilterRule>();
 

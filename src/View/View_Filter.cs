@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.DesignScript.Geometry;
 using Autodesk.DesignScript.Runtime;
 using RevitServices.Persistence;
@@ -27,7 +28,8 @@ namespace View
             {
                 tx.Start();
 
-                ParameterFilterElement param_FilterElement = ParameterFilterElement.Create(doc, "Example view filter", listCategoryId);
+                ParameterFilterElement param_FilterElement = new FilteredElementCollector(doc).OfClass(typeof(ParameterFilterElement)).Cast<ParameterFilterElement>()
+                    .FirstOrDefault(f => f.Name == "Example view filter") ?? ParameterFilterElement.Create(doc, "Example view filter", listCategoryId);
 
                 List<FilterRule> filterRulesTypeName = new List<FilterRule>();
 
