@@ -39,20 +39,20 @@ namespace Analysis
             {
                 // The lowercase marker must appear after position 0 and at least twice on the
                 // line, because the text after the second marker is read below.
-                int id1PositionAET = line.IndexOf(" : id ");
-                if (id1PositionAET > 0 && line.LastIndexOf(" : id ") > id1PositionAET)
+                int lowercaseMarkerPosition = line.IndexOf(" : id ");
+                if (lowercaseMarkerPosition > 0 && line.LastIndexOf(" : id ") > lowercaseMarkerPosition)
                 {
                     // For "Severity: Medium : id 634970 Annotations : id 25924" the split gives
                     // three parts: [1] is "634970 Annotations" and [2] is "25924". The ids are the
                     // first space-separated token of each.
-                    string[] separator1 = Regex.Split(line, " : id ");
-                    string[] res1 = Regex.Split(separator1[1], " ");
-                    string[] res2 = Regex.Split(separator1[2], " ");
+                    string[] parts = Regex.Split(line, " : id ");
+                    string[] id1Tokens = Regex.Split(parts[1], " ");
+                    string[] id2Tokens = Regex.Split(parts[2], " ");
 
                     // A token that is not an integer makes Convert.ToInt32 throw FormatException,
                     // which stops the whole file.
-                    int id1 = Convert.ToInt32(res1[0]);
-                    int id2 = Convert.ToInt32(res2[0]);
+                    int id1 = Convert.ToInt32(id1Tokens[0]);
+                    int id2 = Convert.ToInt32(id2Tokens[0]);
 
                     ElementId eid1 = new ElementId(id1);
                     ElementId eid2 = new ElementId(id2);
@@ -76,15 +76,15 @@ namespace Analysis
             {
                 foreach (string line in fileLines)
                 {
-                    int id1PositionEnglish = line.IndexOf(" : ID ");
-                    if (id1PositionEnglish > 0 && line.LastIndexOf(" : ID ") > id1PositionEnglish)
+                    int uppercaseMarkerPosition = line.IndexOf(" : ID ");
+                    if (uppercaseMarkerPosition > 0 && line.LastIndexOf(" : ID ") > uppercaseMarkerPosition)
                     {
-                        string[] separator1 = Regex.Split(line, " : ID ");
-                        string[] res1 = Regex.Split(separator1[1], " ");
-                        string[] res2 = Regex.Split(separator1[2], " ");
+                        string[] parts = Regex.Split(line, " : ID ");
+                        string[] id1Tokens = Regex.Split(parts[1], " ");
+                        string[] id2Tokens = Regex.Split(parts[2], " ");
 
-                        int id1 = Convert.ToInt32(res1[0]);
-                        int id2 = Convert.ToInt32(res2[0]);
+                        int id1 = Convert.ToInt32(id1Tokens[0]);
+                        int id2 = Convert.ToInt32(id2Tokens[0]);
 
                         ElementId eid1 = new ElementId(id1);
                         ElementId eid2 = new ElementId(id2);

@@ -56,13 +56,13 @@ namespace Elements
             var endPointInternalY = UnitUtils.ConvertToInternalUnits(endPoint.Y, displayUnit);
             var endPointInternalZ = UnitUtils.ConvertToInternalUnits(endPoint.Z, displayUnit);
 
-            var dsSX = new XYZ(startPointInternalX, startPointInternalY, startPointInternalZ);
-            var dsEX = new XYZ(endPointInternalX, endPointInternalY, endPointInternalZ);
+            var startXYZ = new XYZ(startPointInternalX, startPointInternalY, startPointInternalZ);
+            var endXYZ = new XYZ(endPointInternalX, endPointInternalY, endPointInternalZ);
 
             // EnsureInTransaction opens or joins Dynamo's managed transaction, and
             // TransactionTaskDone hands it back. The Create call must sit between the two.
             TransactionManager.Instance.EnsureInTransaction(doc);
-            var conduit = Autodesk.Revit.DB.Electrical.Conduit.Create(doc, conduitTypeId, dsSX, dsEX, levelElementId);
+            var conduit = Autodesk.Revit.DB.Electrical.Conduit.Create(doc, conduitTypeId, startXYZ, endXYZ, levelElementId);
             TransactionManager.Instance.TransactionTaskDone();
 
             // Passing true wraps the conduit as Revit-owned.
@@ -99,12 +99,12 @@ namespace Elements
             var endPointInternalY = UnitUtils.ConvertToInternalUnits(curve.EndPoint.Y, displayUnit);
             var endPointInternalZ = UnitUtils.ConvertToInternalUnits(curve.EndPoint.Z, displayUnit);
 
-            var dsSX = new XYZ(startPointInternalX, startPointInternalY, startPointInternalZ);
-            var dsEX = new XYZ(endPointInternalX, endPointInternalY, endPointInternalZ);
+            var startXYZ = new XYZ(startPointInternalX, startPointInternalY, startPointInternalZ);
+            var endXYZ = new XYZ(endPointInternalX, endPointInternalY, endPointInternalZ);
 
             // Creation happens inside Dynamo's managed transaction, as in ByTwoPoints.
             TransactionManager.Instance.EnsureInTransaction(doc);
-            var conduit = Autodesk.Revit.DB.Electrical.Conduit.Create(doc, conduitTypeId, dsSX, dsEX, levelElementId);
+            var conduit = Autodesk.Revit.DB.Electrical.Conduit.Create(doc, conduitTypeId, startXYZ, endXYZ, levelElementId);
             TransactionManager.Instance.TransactionTaskDone();
 
             var DSconduit = conduit.ToDSType(true);

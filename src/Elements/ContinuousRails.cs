@@ -31,9 +31,9 @@ namespace Elements
 
             // The input must wrap a Railing; otherwise the cast gives null and GetHandRails
             // throws.
-            var transformedRailing = (railing.InternalElement as Autodesk.Revit.DB.Architecture.Railing);
+            var revitRailing = railing.InternalElement as Autodesk.Revit.DB.Architecture.Railing;
 
-            var eidlist = transformedRailing.GetHandRails();
+            var eidlist = revitRailing.GetHandRails();
 
             var dselist = new List<DSElement>();
 

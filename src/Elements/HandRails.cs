@@ -21,17 +21,16 @@ namespace Elements
         private static List<string> GetHandRailName(Revit.Elements.Element railing)
         {
             var doc = RevitServices.Persistence.DocumentManager.Instance.CurrentDBDocument;
-            // The variable named wall holds the railing.
-            var wall = railing.InternalElement as Autodesk.Revit.DB.Architecture.Railing;
+            var revitRailing = railing.InternalElement as Autodesk.Revit.DB.Architecture.Railing;
             var result = new List<string>();
             
-            var handrails = wall.GetHandRails();
+            var handrails = revitRailing.GetHandRails();
             foreach (var item in handrails)
             {
                 // Only each handrail's name is kept, in the order GetHandRails returns.
-                var handrail = doc.GetElement(item).Name;
+                var handrailName = doc.GetElement(item).Name;
                 
-                result.Add(handrail);
+                result.Add(handrailName);
             }
             
             return result;
@@ -40,13 +39,13 @@ namespace Elements
         /// <summary>
         /// Returns the railing's handrails wrapped as Dynamo elements.
         /// </summary>
-        private static List<Revit.Elements.Element> GetSupports(Revit.Elements.Element railing)
+        private static List<Revit.Elements.Element> GetHandRails(Revit.Elements.Element railing)
         {
             var doc = RevitServices.Persistence.DocumentManager.Instance.CurrentDBDocument;
-            var wall = railing.InternalElement as Autodesk.Revit.DB.Architecture.Railing;
+            var revitRailing = railing.InternalElement as Autodesk.Revit.DB.Architecture.Railing;
             var output = new List<Revit.Elements.Element>();
             
-            var handrails = wall.GetHandRails();
+            var handrails = revitRailing.GetHandRails();
             foreach (var item in handrails)
             {
                 var handrail = doc.GetElement(item);

@@ -24,16 +24,16 @@ namespace Elements
             Document doc = DocumentManager.Instance.CurrentDBDocument;
             // A non-railing element gives null here, and the calls that follow would then throw.
             Railing rail = (railing.InternalElement) as Railing;
-            TopRail ctRail = doc.GetElement(rail.TopRail) as TopRail;
+            TopRail topRail = doc.GetElement(rail.TopRail) as TopRail;
 
             List<Revit.Elements.Element> supports = new List<Revit.Elements.Element>();
-            foreach (ElementId e in ctRail.GetSupports())
+            foreach (ElementId e in topRail.GetSupports())
             {
-                Autodesk.Revit.DB.Element eS = doc.GetElement(e);
+                Autodesk.Revit.DB.Element support = doc.GetElement(e);
                 // Each support is wrapped as a Dynamo element; an empty support list returns an
                 // empty list.
-                Revit.Elements.Element railPoint = eS.ToDSType(true);
-                supports.Add(railPoint);
+                Revit.Elements.Element dsSupport = support.ToDSType(true);
+                supports.Add(dsSupport);
             }
             return supports;
         }

@@ -18,21 +18,21 @@ namespace Geometry
 
             var curveLength = curve.Length;
 
-            var durationByLength = curveLength / maxDistance;
+            var lengthRatio = curveLength / maxDistance;
 
-            var flooredFactor = Math.Floor(durationByLength);
+            var flooredFactor = Math.Floor(lengthRatio);
             var solutionDistance = curveLength / flooredFactor;
 
             // The extra segment keeps the spacing at or below maxDistance. For example, a length
             // of 10 with a maximum of 3 floors to 3, giving 4 segments of 2.5 and 5 points.
-            var intDuration = Convert.ToInt32(flooredFactor + 1);
-            // The range yields intDuration + 1 values from 0 to intDuration, so both curve ends
+            var segmentCount = Convert.ToInt32(flooredFactor + 1);
+            // The range yields segmentCount + 1 values from 0 to segmentCount, so both curve ends
             // are included.
-            var range = Enumerable.Range(0, intDuration + 1);
+            var range = Enumerable.Range(0, segmentCount + 1);
 
             foreach (var i in range)
             {
-                var division = Convert.ToDouble(i) / intDuration; // decimal division t
+                var division = Convert.ToDouble(i) / segmentCount; // decimal division t
                 // Points are spaced evenly in parameter, which matches even length only where the
                 // curve's parameterisation is uniform.
                 var pt = curve.PointAtParameter(division); // divide 0.0 to 1.0
@@ -48,20 +48,20 @@ namespace Geometry
 
             var curveLength = curve.Length;
 
-            var durationByLength = curveLength / minDistance;
+            var lengthRatio = curveLength / minDistance;
 
-            var flooredFactor = Math.Floor(durationByLength);
+            var flooredFactor = Math.Floor(lengthRatio);
             var solutionDistance = curveLength / flooredFactor;
 
             // Without the +1, spacing stays at or above minDistance. For example, a length of 10
             // with a minimum of 3 gives 3 segments of 3.33. A length below minDistance floors to
             // 0 and is kept as one segment, so only the curve's ends are given.
-            var intDuration = Convert.ToInt32(Math.Max(flooredFactor, 1));
-            var range = Enumerable.Range(0, intDuration + 1);
+            var segmentCount = Convert.ToInt32(Math.Max(flooredFactor, 1));
+            var range = Enumerable.Range(0, segmentCount + 1);
 
             foreach (var i in range)
             {
-                var division = Convert.ToDouble(i) / intDuration; // decimal division t
+                var division = Convert.ToDouble(i) / segmentCount; // decimal division t
                 var pt = curve.PointAtParameter(division); // divide 0.0 to 1.0
                 pts.Add(pt);
             }

@@ -36,19 +36,19 @@ namespace Samples
                 tx.Start();
 
                 // The filter covers only the walls category collected above.
-                ParameterFilterElement param_FilterElement = new FilteredElementCollector(doc).OfClass(typeof(ParameterFilterElement)).Cast<ParameterFilterElement>()
+                ParameterFilterElement filterElement = new FilteredElementCollector(doc).OfClass(typeof(ParameterFilterElement)).Cast<ParameterFilterElement>()
                     .FirstOrDefault(f => f.Name == "Example view filter") ?? ParameterFilterElement.Create(doc, "Example view filter", listCategoryId);
 
-                List<FilterRule> filterRulesTypeName = new List<FilterRule>();
+                List<FilterRule> filterRules = new List<FilterRule>();
 
-                ElementId paramTypeName = new ElementId(BuiltInParameter.FUNCTION_PARAM);
+                ElementId functionParamId = new ElementId(BuiltInParameter.FUNCTION_PARAM);
 
                 // The rule keeps elements whose FUNCTION_PARAM stores the integer 1.
-                filterRulesTypeName.Add(ParameterFilterRuleFactory.CreateEqualsRule(paramTypeName, 1) );
+                filterRules.Add(ParameterFilterRuleFactory.CreateEqualsRule(functionParamId, 1) );
 
                 // SetRules overwrites any rules already on the filter instead of appending to
                 // them.
-                param_FilterElement.SetRules(filterRulesTypeName);
+                filterElement.SetRules(filterRules);
 
                 tx.Commit();
                                 

@@ -28,18 +28,18 @@ namespace View
             {
                 tx.Start();
 
-                ParameterFilterElement param_FilterElement = new FilteredElementCollector(doc).OfClass(typeof(ParameterFilterElement)).Cast<ParameterFilterElement>()
+                ParameterFilterElement filterElement = new FilteredElementCollector(doc).OfClass(typeof(ParameterFilterElement)).Cast<ParameterFilterElement>()
                     .FirstOrDefault(f => f.Name == "Example view filter") ?? ParameterFilterElement.Create(doc, "Example view filter", listCategoryId);
 
-                List<FilterRule> filterRulesTypeName = new List<FilterRule>();
+                List<FilterRule> filterRules = new List<FilterRule>();
 
-                ElementId paramTypeName = new ElementId(BuiltInParameter.FUNCTION_PARAM);
+                ElementId functionParamId = new ElementId(BuiltInParameter.FUNCTION_PARAM);
 
                 // The single rule matches elements whose FUNCTION_PARAM integer value equals 1.
-                filterRulesTypeName.Add(ParameterFilterRuleFactory.CreateEqualsRule(paramTypeName, 1));
+                filterRules.Add(ParameterFilterRuleFactory.CreateEqualsRule(functionParamId, 1));
 
                 // SetRules replaces whatever rules the filter already holds.
-                param_FilterElement.SetRules(filterRulesTypeName);
+                filterElement.SetRules(filterRules);
 
                 tx.Commit();
             }

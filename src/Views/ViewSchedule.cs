@@ -33,10 +33,10 @@ namespace Views
             Autodesk.Revit.DB.Document doc = DocumentManager.Instance.CurrentDBDocument;
             FilteredElementCollector viewScheduleCollector = new FilteredElementCollector(doc);
             List<Autodesk.Revit.DB.Element> allViewSchedules = viewScheduleCollector.OfClass(typeof(Autodesk.Revit.DB.ViewSchedule)).ToList();
-            foreach (Autodesk.Revit.DB.Element allViewSchedule in allViewSchedules)
+            foreach (Autodesk.Revit.DB.Element element in allViewSchedules)
             {
-                Autodesk.Revit.DB.ViewSchedule viewschedule = allViewSchedule as Autodesk.Revit.DB.ViewSchedule;
-                viewSchedules.Add(viewschedule);
+                Autodesk.Revit.DB.ViewSchedule viewSchedule = element as Autodesk.Revit.DB.ViewSchedule;
+                viewSchedules.Add(viewSchedule);
             }
             return viewSchedules;
         }
