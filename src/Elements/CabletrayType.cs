@@ -55,8 +55,7 @@ namespace Elements
                 {    
                     // Passing true marks the type as a Revit-owned element, so Dynamo will not
                     // delete it.
-                    Revit.Elements.Element output = Revit.Elements.ElementWrapper.ToDSType(elem, true);
-                    result = output;
+                    result = Revit.Elements.ElementWrapper.ToDSType(elem, true);
                 }
             }
             return result;

@@ -67,8 +67,7 @@ namespace Elements
             {
                 if (element.Name == name)
                 {
-                    var DSelement = element.ToDSType(true);
-                    result = DSelement;
+                    result = element.ToDSType(true);
                 }
             }
 

@@ -53,9 +53,6 @@ namespace Elements
         /// </search>
         public static string CategoryName(Revit.Elements.Element element)
         {
-            //Dynamo variables
-            var doc = DocumentManager.Instance.CurrentDBDocument;
-
             var internalElement = element.InternalElement;
 
             // Elements without a category have a null Category, so this line throws for them.
@@ -181,7 +178,7 @@ namespace Elements
         /// </search>
         public static List<string> GetParameterNames(Revit.Elements.Element element)
         {
-            List<string> names = new List<string>(); ;
+            List<string> names = new List<string>();
 
             Autodesk.Revit.DB.Document doc = DocumentManager.Instance.CurrentDBDocument;
 

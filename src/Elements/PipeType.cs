@@ -57,8 +57,7 @@ namespace Elements
                 // The comparison is exact and case-sensitive.
                 if (e.Name == name)
                 {
-                    Revit.Elements.Element vt = e.ToDSType(true);
-                    element = vt;
+                    element = e.ToDSType(true);
                 }
             }
 

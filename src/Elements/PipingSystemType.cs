@@ -51,8 +51,7 @@ namespace Elements
                 // The match is exact and case-sensitive; the last matching element is returned.
                 if (name == elem.Name)
                 {    
-                    Revit.Elements.Element output = Revit.Elements.ElementWrapper.ToDSType(elem, true); 
-                    result = output;
+                    result = Revit.Elements.ElementWrapper.ToDSType(elem, true);
                 }
             }
             return result;

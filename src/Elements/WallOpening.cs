@@ -24,8 +24,6 @@ namespace Elements
 
             var docUnits = doc.GetUnits();
             var revitDisplayUnit = docUnits.GetFormatOptions(UnitType.UT_Length).DisplayUnits;
-            // scale, the display units per internal unit, is computed here but not used below.
-            var scale = UnitUtils.ConvertFromInternalUnits(1, revitDisplayUnit);
             // The corner points are converted from display units to internal units before they are
             // handed to NewOpening.
             var startPointX = UnitUtils.ConvertToInternalUnits(startPoint.X, revitDisplayUnit);
@@ -39,7 +37,7 @@ namespace Elements
 
             RevitServices.Transactions.TransactionManager.Instance.EnsureInTransaction(doc);
             // The two points are opposite corners of the rectangular opening.
-            var revitOpening = doc.Create.NewOpening(revitWall, revitStartPoint, revitEndPoint);
+            doc.Create.NewOpening(revitWall, revitStartPoint, revitEndPoint);
             RevitServices.Transactions.TransactionManager.Instance.TransactionTaskDone();
            
         }
@@ -54,7 +52,6 @@ namespace Elements
 
             var docUnits = doc.GetUnits();
             var revitDisplayUnit = docUnits.GetFormatOptions(UnitType.UT_Length).DisplayUnits;
-            var scale = UnitUtils.ConvertFromInternalUnits(1, revitDisplayUnit);
             var pointX = UnitUtils.ConvertToInternalUnits(point.X, revitDisplayUnit);
             var pointY = UnitUtils.ConvertToInternalUnits(point.Y, revitDisplayUnit);
             var pointZ = UnitUtils.ConvertToInternalUnits(point.Z, revitDisplayUnit);

@@ -21,7 +21,6 @@ namespace Geometry
             var lengthRatio = curveLength / maxDistance;
 
             var flooredFactor = Math.Floor(lengthRatio);
-            var solutionDistance = curveLength / flooredFactor;
 
             // The extra segment keeps the spacing at or below maxDistance. For example, a length
             // of 10 with a maximum of 3 floors to 3, giving 4 segments of 2.5 and 5 points.
@@ -51,7 +50,6 @@ namespace Geometry
             var lengthRatio = curveLength / minDistance;
 
             var flooredFactor = Math.Floor(lengthRatio);
-            var solutionDistance = curveLength / flooredFactor;
 
             // Without the +1, spacing stays at or above minDistance. For example, a length of 10
             // with a minimum of 3 gives 3 segments of 3.33. A length below minDistance floors to

@@ -13,9 +13,6 @@ namespace Geometry
             //Dynamo variables
             Document doc = DocumentManager.Instance.CurrentDBDocument;
 
-            string definitionId = "";
-            Transform transform = Transform.Identity;
-
             // No transaction is opened here, so the caller must already be inside one, as Revit
             // requires for creating elements.
             Autodesk.Revit.DB.DirectShape directShape = Autodesk.Revit.DB.DirectShape.CreateElement(doc, categoryId);
